@@ -105,6 +105,7 @@ public class ChallengesUI : MonoBehaviour
                 if(_challenges.challenges[i].isClaimed)
                 {
                     claimedText.gameObject.SetActive(true);
+                    actionBtn.gameObject.SetActive(false);
                 }
                 else if(_challenges.challenges[i].isCompleted)
                 {

@@ -220,7 +220,7 @@ public class GameplayManager : MonoBehaviour
     {
         foreach(VehiclesData vd in SaveData.Instance._vehiclesInfo)
         {
-            if(vd.unlockType == UnlockType.Coins)
+            if(vd.unlockType == VehicleUnlockType.Coins)
             {
                 if(SaveData.Instance.Coins >= vd.price)
                 {

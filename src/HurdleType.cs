@@ -1,0 +1,5 @@
+public enum HurdleType
+{
+    Solid,
+    Liquid
+}

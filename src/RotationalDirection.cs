@@ -1,0 +1,5 @@
+public enum RotationalDirection
+{
+    Left,
+    Right
+}

@@ -1,0 +1,6 @@
+public enum Scenes
+{
+    SplashScreen,
+    MainMenu,
+    Gameplay
+}

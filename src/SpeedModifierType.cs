@@ -1,0 +1,5 @@
+public enum SpeedModifierType
+{
+    Boost,
+    Breaker
+}
