@@ -45,7 +45,10 @@ namespace UnityEngine
     {
         internal string state;
 
-        public bool IsName(string name) { return state == name; }
+        public bool IsName(string name)
+        {
+            return state == name;
+        }
     }
 
     public class Animator : Behaviour
@@ -101,8 +104,14 @@ namespace UnityEngine
             playing = clip != null;
         }
 
-        public void Pause() { playing = false; }
-        public void Stop() { playing = false; }
+        public void Pause()
+        {
+            playing = false;
+        }
+        public void Stop()
+        {
+            playing = false;
+        }
 
         void OnDisable()
         {
@@ -124,14 +133,23 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
 
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
+        public void Play()
+        {
+            playing = true;
+        }
+        public void Stop()
+        {
+            playing = false;
+        }
 
         public struct MainModule
         {
             readonly ParticleSystem system;
 
-            internal MainModule(ParticleSystem system) { this.system = system; }
+            internal MainModule(ParticleSystem system)
+            {
+                this.system = system;
+            }
 
             public MinMaxGradient startColor
             {
@@ -144,9 +162,15 @@ namespace UnityEngine
         {
             public Color color;
 
-            public MinMaxGradient(Color color) { this.color = color; }
+            public MinMaxGradient(Color color)
+            {
+                this.color = color;
+            }
 
-            public static implicit operator MinMaxGradient(Color color) { return new MinMaxGradient(color); }
+            public static implicit operator MinMaxGradient(Color color)
+            {
+                return new MinMaxGradient(color);
+            }
         }
     }
 }

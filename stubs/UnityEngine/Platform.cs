@@ -16,9 +16,18 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object message) { Write(message, LogType.Log); }
-        public static void LogWarning(object message) { Write(message, LogType.Warning); }
-        public static void LogError(object message) { Write(message, LogType.Error); }
+        public static void Log(object message)
+        {
+            Write(message, LogType.Log);
+        }
+        public static void LogWarning(object message)
+        {
+            Write(message, LogType.Warning);
+        }
+        public static void LogError(object message)
+        {
+            Write(message, LogType.Error);
+        }
 
         static void Write(object message, LogType type)
         {
@@ -73,8 +82,14 @@ namespace UnityEngine
         static readonly HashSet<int> buttons = new HashSet<int>();
         static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
 
-        public static bool GetMouseButton(int button) { return buttons.Contains(button); }
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        public static bool GetMouseButton(int button)
+        {
+            return buttons.Contains(button);
+        }
+        public static bool GetKey(KeyCode key)
+        {
+            return keys.Contains(key);
+        }
 
         /// <summary>Host only: the touch screen (button 0 is a finger held down).</summary>
         public static void SetMouseButton(int button, bool down)
@@ -126,8 +141,14 @@ namespace UnityEngine
             return Values.TryGetValue(key, out value) ? value : defaultValue;
         }
 
-        public static void SetInt(string key, int value) { Values[key] = value; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void SetInt(string key, int value)
+        {
+            Values[key] = value;
+        }
+        public static bool HasKey(string key)
+        {
+            return Values.ContainsKey(key);
+        }
 
         public static void DeleteAll()
         {
@@ -161,8 +182,14 @@ namespace UnityEngine
             }
         }
 
-        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
-        public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
+        public static string ToJson(object obj)
+        {
+            return JsonSerializer.Serialize(obj, obj.GetType(), options);
+        }
+        public static T FromJson<T>(string json)
+        {
+            return JsonSerializer.Deserialize<T>(json, options);
+        }
     }
 
     /// <summary>The leaderboard service: keeps each board's best score.</summary>
@@ -205,7 +232,10 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static void Vibrate() { Debug.Log("Vibrate"); }
+        public static void Vibrate()
+        {
+            Debug.Log("Vibrate");
+        }
     }
 
     public static class Gizmos
