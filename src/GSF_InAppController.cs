@@ -1,4 +1,5 @@
 using System;
+using GameAnalyticsSDK.Events;
 using UnityEngine;
 using VoxelBusters.NativePlugins;
 
@@ -60,6 +61,7 @@ public class GSF_InAppController : MonoBehaviour
 
         if (transaction.TransactionState == eBillingTransactionState.PURCHASED)
         {
+            GA_Business.NewEvent("USD", inAppProducts[productIndex].Price, "InApp", transaction.ProductIdentifier, "Shop");
             if (productIndex == 0)
             {
                 RemoveAds();

@@ -1,5 +1,4 @@
 using System.Linq;
-using GameAnalyticsSDK.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using VoxelBusters.NativePlugins;
@@ -244,8 +243,9 @@ public class MenuJobTests : GameTest
         Assert.True(Logged("\"Start:Vehicle Selection\""));
         Assert.True(Logged("\"Complete:Vehicle Selection\""));
         Assert.True(Logged("\"Complete:Challenges\""));
-        GA_Business.NewEvent("USD", 199, "vehicle", "premium_vehicle", "shop");
-        Assert.True(Logged("\"category\":\"business\",\"event_id\":\"vehicle:premium_vehicle\",\"amount\":199"));
+        Billing.TestPurchasesSucceed = true;
+        Tap("BuyCoinsBtn");
+        Assert.True(Logged("\"category\":\"business\",\"event_id\":\"InApp:coins_pack_1000\""));
     }
 
     [Fact]
