@@ -3,6 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
+[Serializable]
+public class ColorScheme
+{
+    public Color bgColor;
+    public Color roadColor;
+    public Color roadDividerColor;
+    public Color roadOutlineColor;
+    public Color progressBarColor;
+}
+
 /// <summary>
 /// Per-scene manager without DontDestroyOnLoad. A second instance only logs and keeps running, and
 /// Instance stays on the first.

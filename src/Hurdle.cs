@@ -1,6 +1,12 @@
 using System;
 using UnityEngine;
 
+public enum HurdleType
+{
+    Solid,
+    Liquid
+}
+
 public class Hurdle : MonoBehaviour
 {
     public HurdleType hurdleType;

@@ -2,6 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum RotationalDirection
+{
+    Left,
+    Right
+}
+
 public class MovingHurdle : MonoBehaviour
 {
 	public RotationalDirection directionToMove;

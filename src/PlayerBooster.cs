@@ -1,6 +1,12 @@
 using DG.Tweening;
 using UnityEngine;
 
+public enum SpeedModifierType
+{
+    Boost,
+    Breaker
+}
+
 public class PlayerBooster : MonoBehaviour
 {
 	public SpeedModifierType type;

@@ -17,6 +17,17 @@ public enum VehicleUnlockType
     RewardedVideo
 };
 
+[Serializable]
+public class VehicleItem
+{
+    public Sprite vehicleImage;
+    public Sprite unlockBtnIcon;
+    public bool isLocked;
+    public VehicleUnlockType vehicleUnlockType;
+    public float price;
+    public int inAppProductId;
+}
+
 /// <summary>
 /// The position of each vehicle in vehicleItems is its index in the saved list, the spawned UI
 /// items and the button listeners.

@@ -1,5 +1,0 @@
-public enum HurdleType
-{
-    Solid,
-    Liquid
-}

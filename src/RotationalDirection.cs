@@ -1,5 +1,0 @@
-public enum RotationalDirection
-{
-    Left,
-    Right
-}

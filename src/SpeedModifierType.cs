@@ -1,5 +1,0 @@
-public enum SpeedModifierType
-{
-    Boost,
-    Breaker
-}
