@@ -972,20 +972,11 @@ namespace UnityEngine
             Component component = obj as Component;
             if (go != null)
             {
-                go.transform.SetParent(null, false);
                 DestroyTree(go);
+                go.transform.SetParent(null, false);
             }
             else if (component != null && !(component is Transform))
             {
-                if (component.live)
-                {
-                    component.live = false;
-                    Send(component, "OnDisable");
-                }
-                if (component.awoken)
-                {
-                    Send(component, "OnDestroy");
-                }
                 Forget(component);
                 component.owner.components.Remove(component);
             }
@@ -999,15 +990,6 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToList())
             {
-                if (c.live)
-                {
-                    c.live = false;
-                    Send(c, "OnDisable");
-                }
-                if (c.awoken)
-                {
-                    Send(c, "OnDestroy");
-                }
                 Forget(c);
             }
             foreach (Transform child in go.transform.children.ToList())
@@ -1018,8 +1000,20 @@ namespace UnityEngine
             objects.Remove(go);
         }
 
+        /// <summary>
+        /// OnDisable if live, OnDestroy if awoken, then the component leaves every registry.
+        /// </summary>
         static void Forget(Component c)
         {
+            if (c.live)
+            {
+                c.live = false;
+                Send(c, "OnDisable");
+            }
+            if (c.awoken)
+            {
+                Send(c, "OnDestroy");
+            }
             c.destroyed = true;
             components.Remove(c);
             routines.RemoveAll(r => r.owner == c);
