@@ -148,13 +148,16 @@ public static class GameScenes
         pack.coinsUi = coinsText;
         pack.freeCoinsBtn = MakeButton("FreeCoinsBtn", packObject.transform, sfx, pack.ShowRewardedVideo).gameObject;
         Button buyCoinsBtn = MakeButton("BuyCoinsBtn", packObject.transform, sfx, delegate { pack.BuyItem(1); });
+        MakeButton("CloseCoinsBtn", packObject.transform, sfx, delegate { packObject.SetActive(false); });
+        MakeButton("CoinsBtn", canvas, sfx, delegate { packObject.SetActive(true); });
+        packObject.SetActive(false);
 
         GSF_InAppController inApp = Make("InAppController", null, typeof(GSF_InAppController)).GetComponent<GSF_InAppController>();
         inApp.inAppProducts = new VirtualItem[]
         {
-            new VirtualItem { Name = "Remove Ads", ItemKey = "remove_ads", Price = 2, Icon = new Sprite(), ItemButton = removeAdsBtn },
-            new VirtualItem { Name = "1000 Coins", ItemKey = "coins_pack_1000", Price = 1, AmountToGive = 1000, Icon = new Sprite(), ItemButton = buyCoinsBtn },
-            new VirtualItem { Name = "Premium Vehicle", ItemKey = "premium_vehicle", Price = 2, Icon = new Sprite() }
+            new VirtualItem { Name = "Remove Ads", ItemKey = "remove_ads", Price = 199, Icon = new Sprite(), ItemButton = removeAdsBtn },
+            new VirtualItem { Name = "1000 Coins", ItemKey = "coins_pack_1000", Price = 99, AmountToGive = 1000, Icon = new Sprite(), ItemButton = buyCoinsBtn },
+            new VirtualItem { Name = "Premium Vehicle", ItemKey = "premium_vehicle", Price = 199, Icon = new Sprite() }
         };
     }
 

@@ -96,14 +96,31 @@ public abstract class GameTest : IDisposable
         return GameplayManager.Instance;
     }
 
+    /// <summary>
+    /// A restart of the app: every object goes, and PlayerPrefs are read again from their file.
+    /// </summary>
+    protected void Restart()
+    {
+        Engine.Reset();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(folder, "elsewhere"));
+        PlayerPrefs.HasKey("");
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+    }
+
     protected static void Tap(string button)
     {
-        GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+        Press(GameObject.Find(button).GetComponent<Button>());
     }
 
     protected static void Tap(GameObject row, string button)
     {
-        Helper.FindChild(row, button).GetComponent<Button>().onClick.Invoke();
+        Press(Helper.FindChild(row, button).GetComponent<Button>());
+    }
+
+    static void Press(Button button)
+    {
+        Assert.True(button.gameObject.activeInHierarchy && button.interactable, button.name + " can't be tapped");
+        button.onClick.Invoke();
     }
 
     protected static T Find<T>() where T : UnityEngine.Object

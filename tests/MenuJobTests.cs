@@ -97,6 +97,7 @@ public class MenuJobTests : GameTest
         Tap("RemoveAdsBtn");
         Assert.True(Logged("Purchase failed"));
         Tap("RestoreBtn");
+        Assert.True(Logged("No purchases to restore"));
         Assert.Equal(0, PlayerPrefs.GetInt("REMOVE_ADS"));
     }
 
@@ -105,6 +106,7 @@ public class MenuJobTests : GameTest
     {
         StartGame();
         Billing.TestPurchasesSucceed = true;
+        Tap("CoinsBtn");
         Tap("BuyCoinsBtn");
         Assert.Equal(1000, Saved().Coins);
         Assert.Equal("1000", Find<CoinsPack>().coinsUi.text);
@@ -131,7 +133,7 @@ public class MenuJobTests : GameTest
         Tap("SettingsBtn");
         Assert.True(animator.GetBool("Close"));
 
-        Engine.Reset();
+        Restart();
         GSF_MainMenu menu = StartGame();
         GlobalSettingsData settings = SaveData.Instance.gameSettings;
         Assert.False(settings.bgMusic || settings.sfxSounds || settings.viberation);
@@ -221,6 +223,7 @@ public class MenuJobTests : GameTest
     public void CoinPackPaysForAWatchedVideoAndTheStoreRefusesAPurchase()
     {
         StartGame();
+        Tap("CoinsBtn");
         Tap("FreeCoinsBtn");
         Assert.Equal(200, Saved().Coins);
         Assert.Null(GameObject.Find("FreeCoinsBtn"));
@@ -235,15 +238,18 @@ public class MenuJobTests : GameTest
     public void AnalyticsTracksPanelsAndBusinessEvents()
     {
         StartGame();
+        Assert.True(Logged("\"Start:Main Menu\""));
+        log.Clear();
         Tap("VehiclesBtn");
         Tap("CloseVehiclesBtn");
         Tap("ChallengesBtn");
         Tap("CloseChallengesBtn");
-        Assert.True(Logged("\"Start:Main Menu\""));
         Assert.True(Logged("\"Start:Vehicle Selection\""));
+        Assert.True(Logged("\"Start:Challenges\""));
         Assert.True(Logged("\"Complete:Vehicle Selection\""));
         Assert.True(Logged("\"Complete:Challenges\""));
         Billing.TestPurchasesSucceed = true;
+        Tap("CoinsBtn");
         Tap("BuyCoinsBtn");
         Assert.True(Logged("\"category\":\"business\",\"event_id\":\"InApp:coins_pack_1000\""));
     }
@@ -257,9 +263,12 @@ public class MenuJobTests : GameTest
         SaveData.Instance.Level = 3;
         GSF_SaveLoad.SaveProgress();
         Challenges.Instance.CompleteChallenge(0);
+        Billing.TestPurchasesSucceed = true;
+        Tap("RemoveAdsBtn");
 
-        Engine.Reset();
+        Restart();
         StartGame();
+        Assert.Equal(1, PlayerPrefs.GetInt("REMOVE_ADS"));
         Assert.Equal(120, SaveData.Instance.Coins);
         Assert.Equal(4, SaveData.Instance.Trophies);
         Assert.Equal(3, SaveData.Instance.Level);

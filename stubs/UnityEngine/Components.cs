@@ -41,31 +41,20 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        internal string state;
-
-        public bool IsName(string name)
-        {
-            return state == name;
-        }
-    }
-
     public class Animator : Behaviour
     {
-        Dictionary<string, bool> bools;
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         string state;
 
         public void SetBool(string name, bool value)
         {
-            if (bools == null) bools = new Dictionary<string, bool>();
             bools[name] = value;
         }
 
         public bool GetBool(string name)
         {
             bool value;
-            return bools != null && bools.TryGetValue(name, out value) && value;
+            return bools.TryGetValue(name, out value) && value;
         }
 
         /// <summary>An animator on an inactive object or disabled does not play.</summary>
@@ -75,13 +64,6 @@ namespace UnityEngine
             {
                 state = stateName;
             }
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            AnimatorStateInfo info = new AnimatorStateInfo();
-            info.state = state;
-            return info;
         }
     }
 

@@ -98,10 +98,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -148,7 +144,6 @@ namespace UnityEngine
         internal void Attach(Component c)
         {
             c.owner = this;
-            c.order = Engine.components.Count;
             components.Add(c);
             Engine.components.Add(c);
             if (c is Transform)
@@ -234,7 +229,6 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject owner;
-        internal int order;
         internal bool awoken, live, started;
 
         public GameObject gameObject
@@ -331,11 +325,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == this);
         }
 
         public void CancelInvoke(string methodName)
@@ -527,7 +516,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsNotSerialized && !f.IsInitOnly && Serializable(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && Serializable(f.FieldType))
                     {
                         yield return f;
                     }

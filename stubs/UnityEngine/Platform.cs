@@ -8,11 +8,25 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType
+    {
+        Error,
+        Assert,
+        Warning,
+        Log,
+        Exception
+    }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+    public enum RuntimePlatform
+    {
+        Android = 11
+    }
 
-    public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+    public enum KeyCode
+    {
+        None = 0,
+        Escape = 27
+    }
 
     public static class Debug
     {
@@ -73,7 +87,10 @@ namespace UnityEngine
 
         internal static void Raise(string condition, string stackTrace, LogType type)
         {
-            if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
+            if (logMessageReceived != null)
+            {
+                logMessageReceived(condition, stackTrace, type);
+            }
         }
     }
 
@@ -94,13 +111,27 @@ namespace UnityEngine
         /// <summary>Host only: the touch screen (button 0 is a finger held down).</summary>
         public static void SetMouseButton(int button, bool down)
         {
-            if (down) buttons.Add(button); else buttons.Remove(button);
+            if (down)
+            {
+                buttons.Add(button);
+            }
+            else
+            {
+                buttons.Remove(button);
+            }
         }
 
         /// <summary>Host only: a key (Escape is the phone's back key).</summary>
         public static void SetKey(KeyCode key, bool down)
         {
-            if (down) keys.Add(key); else keys.Remove(key);
+            if (down)
+            {
+                keys.Add(key);
+            }
+            else
+            {
+                keys.Remove(key);
+            }
         }
 
         internal static void Reset()
@@ -240,6 +271,8 @@ namespace UnityEngine
 
     public static class Gizmos
     {
-        public static void DrawWireSphere(Vector3 center, float radius) { }
+        public static void DrawWireSphere(Vector3 center, float radius)
+        {
+        }
     }
 }

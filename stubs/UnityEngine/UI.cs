@@ -11,22 +11,20 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent
     {
-        List<UnityAction> calls;
+        readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call)
         {
-            if (calls == null) calls = new List<UnityAction>();
             calls.Add(call);
         }
 
         public void RemoveAllListeners()
         {
-            calls = null;
+            calls.Clear();
         }
 
         public void Invoke()
         {
-            if (calls == null) return;
             foreach (UnityAction call in calls.ToArray())
             {
                 call();
@@ -101,14 +99,7 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
 
-        GameObject selected;
-
-        public GameObject currentSelectedGameObject { get { return selected; } }
-
-        public void SetSelectedGameObject(GameObject selected)
-        {
-            this.selected = selected;
-        }
+        public GameObject currentSelectedGameObject { get; private set; }
 
         void OnEnable()
         {
@@ -117,7 +108,10 @@ namespace UnityEngine.EventSystems
 
         void OnDisable()
         {
-            if (current == this) current = null;
+            if (current == this)
+            {
+                current = null;
+            }
         }
     }
 }
