@@ -36,18 +36,20 @@ public class LevelJobTests : GameTest
     public void HeldLevelFillsTheRingCompletesAndReturnsToTheMenu()
     {
         Play();
+        SaveData.Instance.Coins = 450;
         Input.SetMouseButton(0, true);
         Run(2.9f);
         Assert.False(UIManager.Instance.perfectDriftIndicator.gameObject.activeSelf);
         Run(0.2f);
         Assert.True(UIManager.Instance.perfectDriftIndicator.gameObject.activeSelf);
-        Assert.True(Saved().Coins >= 50);
+        Assert.True(Saved().Coins >= 500);
 
         LevelProgressTracker tracker = Find<LevelProgressTracker>();
         Assert.True(RunUntil(() => GameManager.Instance.GameStatus == "Complete", 30));
         Assert.Equal("100%", tracker.percentageText.text);
         Assert.Equal(2, Saved().Level);
         Assert.True(Logged("Leaderboard levels_leaderboard: reported 2"));
+        Assert.True(UIManager.Instance.unlockCarNotif.activeSelf);
         Transform win = GameObject.Find("CarWin(Clone)").transform;
         Vector3 start = win.position;
         Run(1);
@@ -190,6 +192,20 @@ public class LevelJobTests : GameTest
         Assert.Null(GameManager.Instance.GameStatus);
         Run(7);
         Assert.Null(Find<GSF_MainMenu>());
+    }
+
+    [Fact]
+    public void AnIgnoredReviveOfferClosesAfterItsTime()
+    {
+        Play();
+        Input.SetMouseButton(0, true);
+        Assert.True(RunUntil(() => Find<LevelProgressTracker>().ProgressPercentage >= 50, 20));
+        GameObject.Find("SpinningHurdle").transform.GetChild(0).position = Body().position;
+        Run(4.8f);
+        Assert.NotNull(GameObject.Find("ReviveBtn"));
+        Run(0.5f);
+        Assert.Null(Find<ReviveOfferWall>());
+        Assert.Equal(GameStatus.LevelFailed, GameplayManager.Instance.currentGameStatus);
     }
 
     [Fact]
