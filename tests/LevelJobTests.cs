@@ -17,6 +17,14 @@ public class LevelJobTests : GameTest
         GameObject.Find(name).transform.position = Body().position;
     }
 
+    /// <summary>
+    /// Hurdles share the name "Hurdle", so each is found as its pivot's child.
+    /// </summary>
+    static void PutHurdleOnCar(string pivot)
+    {
+        GameObject.Find(pivot).transform.GetChild(0).position = Body().position;
+    }
+
     static void RemoveHurdles()
     {
         GameObject.Find("HurdlesManager").SetActive(false);
@@ -76,7 +84,7 @@ public class LevelJobTests : GameTest
     public void HittingASolidHurdleFailsTheLevel()
     {
         Play();
-        GameObject.Find("SpinningHurdle").transform.GetChild(0).position = Body().position;
+        PutHurdleOnCar("SpinningHurdle");
         Run(0.1f);
         Assert.True(Failed());
         Assert.True(Logged("Hit with hurdle"));
@@ -93,7 +101,7 @@ public class LevelJobTests : GameTest
     public void EnteringTheLiquidFailsTheLevel()
     {
         Play();
-        GameObject.Find("LiquidHurdle").transform.GetChild(0).position = Body().position;
+        PutHurdleOnCar("LiquidHurdle");
         Run(0.1f);
         Assert.True(Failed());
         Assert.True(Logged("failed, reason: 0"));
@@ -182,7 +190,7 @@ public class LevelJobTests : GameTest
         Input.SetMouseButton(0, true);
         LevelProgressTracker tracker = Find<LevelProgressTracker>();
         Assert.True(RunUntil(() => tracker.ProgressPercentage >= 50, 20));
-        GameObject.Find("SpinningHurdle").transform.GetChild(0).position = Body().position;
+        PutHurdleOnCar("SpinningHurdle");
         Run(0.1f);
         Assert.True(Failed());
         Assert.NotNull(GameObject.Find("ReviveBtn"));
@@ -200,7 +208,7 @@ public class LevelJobTests : GameTest
         Play();
         Input.SetMouseButton(0, true);
         Assert.True(RunUntil(() => Find<LevelProgressTracker>().ProgressPercentage >= 50, 20));
-        GameObject.Find("SpinningHurdle").transform.GetChild(0).position = Body().position;
+        PutHurdleOnCar("SpinningHurdle");
         Run(4.8f);
         Assert.NotNull(GameObject.Find("ReviveBtn"));
         Run(0.5f);
@@ -215,7 +223,7 @@ public class LevelJobTests : GameTest
         SaveData.Instance.Level = 5;
         Tap("PlayBtn");
         Run(0.1f);
-        GameObject.Find("SpinningHurdle").transform.GetChild(0).position = Body().position;
+        PutHurdleOnCar("SpinningHurdle");
         Run(0.2f);
         Assert.True(Logged("Interstitial requested at: Level Failed on <50% progress"));
         Assert.Null(GameObject.Find("ReviveBtn"));
