@@ -109,19 +109,14 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         [SerializeField] private Color startColor = Color.white;
-        bool playing;
-
-        public bool isPlaying { get { return playing; } }
 
         public MainModule main { get { return new MainModule(this); } }
 
         public void Play()
         {
-            playing = true;
         }
         public void Stop()
         {
-            playing = false;
         }
 
         public struct MainModule

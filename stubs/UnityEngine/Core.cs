@@ -53,11 +53,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Engine.Clone(original, null, null);
@@ -247,12 +242,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public bool CompareTag(string value)
         {
             return owner.CompareTag(value);
@@ -325,11 +314,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.now + time, rate = repeatRate });
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         }
     }
 
@@ -431,7 +415,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time { get; internal set; }
         public static float timeScale = 1;
     }
 
@@ -663,7 +646,6 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = seconds * Time.timeScale;
             now += Time.deltaTime;
-            Time.time = (float)now;
 
             List<Component> pending;
             while ((pending = components.Where(c => !c.started && c.live && c is MonoBehaviour).ToList()).Count > 0)
@@ -734,7 +716,6 @@ namespace UnityEngine
             Input.Reset();
             now = 0;
             frame = 0;
-            Time.time = 0;
             Time.deltaTime = 0;
             Time.timeScale = 1;
             HasQuit = false;

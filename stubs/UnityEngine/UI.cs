@@ -82,7 +82,6 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public float value;
     }
 }
 
