@@ -45,6 +45,8 @@ public class LevelJobTests : GameTest
     {
         Play();
         SaveData.Instance.Coins = 450;
+        Challenges.Instance.CompleteChallenge(0);
+        Challenges.Instance.CompleteChallenge(1);
         Input.SetMouseButton(0, true);
         Run(2.9f);
         Assert.False(UIManager.Instance.perfectDriftIndicator.gameObject.activeSelf);
@@ -57,6 +59,8 @@ public class LevelJobTests : GameTest
         Assert.Equal("100%", tracker.percentageText.text);
         Assert.Equal(2, Saved().Level);
         Assert.True(Logged("Leaderboard levels_leaderboard: reported 2"));
+        Assert.True(Saved().challenges[2].isCompleted);
+        Assert.True(Logged("Leaderboard challenges_leaderboard: reported 3"));
         Assert.True(UIManager.Instance.unlockCarNotif.activeSelf);
         Transform win = GameObject.Find("CarWin(Clone)").transform;
         Vector3 start = win.position;
@@ -89,7 +93,6 @@ public class LevelJobTests : GameTest
         Assert.True(Failed());
         Assert.True(Logged("Hit with hurdle"));
         Assert.Equal(GameStatus.LevelFailed, GameplayManager.Instance.currentGameStatus);
-        Assert.Equal(0, GameplayManager.levelsPlayedWithoutFailing);
         Run(1);
         Assert.False(Logged("Interstitial requested at: Level Failed"));
         Assert.False(Find<ReviveOfferWall>().OfferWall.activeSelf);

@@ -126,8 +126,11 @@ public class MenuJobTests : GameTest
         Tap("SettingsBtn");
         Assert.True(animator.GetBool("Open"));
         Tap("MusicBtn");
+        Assert.False(Saved().gameSettings.bgMusic);
         Tap("SfxBtn");
+        Assert.False(Saved().gameSettings.sfxSounds);
         Tap("VibrationBtn");
+        Assert.False(Saved().gameSettings.viberation);
         Run(0.1f);
         Assert.False(Find<GSF_MainMenu>().bgMusic.isPlaying);
         Tap("SettingsBtn");
@@ -178,14 +181,27 @@ public class MenuJobTests : GameTest
 
         Tap(rows[2], "UnlockBtn");
         Assert.True(Logged("You need 3 more trophies"));
+        SaveData.Instance.Trophies = 6;
+        Tap(rows[2], "UnlockBtn");
+        Assert.Equal(1, Saved().Trophies);
+        Assert.False(Saved()._vehiclesInfo[2].isLocked);
+
         Tap(rows[3], "UnlockBtn");
         Tap("WatchVideoBtn");
         Assert.Equal("2", Text(rows[3], "UnlockBtn"));
+        for (int video = 0; video < 2; video++)
+        {
+            Assert.True(Saved()._vehiclesInfo[3].isLocked);
+            Tap(rows[3], "UnlockBtn");
+            Tap("WatchVideoBtn");
+        }
+        Assert.False(Saved()._vehiclesInfo[3].isLocked);
         Tap(rows[4], "UnlockBtn");
         Assert.True(Logged("Purchase failed"));
         Assert.True(Saved()._vehiclesInfo[4].isLocked);
 
         Tap(rows[1], "SelectBtn");
+        Assert.Equal(1, Saved().SelectedVehicle);
         Run(0.1f);
         Assert.NotNull(GameObject.Find("Car1(Clone)"));
     }
