@@ -57,8 +57,6 @@ public static class GameScenes
         // The shop is made before the menu, so its Start fills the list before the menu hides it.
         GameObject vehiclesPanel = MakeUI("VehiclesPanel", canvas, typeof(Image), typeof(VehicleSelection));
         VehicleSelection shop = vehiclesPanel.GetComponent<VehicleSelection>();
-        // The owned first car is priced like the second: GameplayManager's unlock notice reads every
-        // coin-priced vehicle, locked or not.
         shop.vehicleItems = new VehicleItem[]
         {
             MakeVehicle(VehicleUnlockType.Coins, 500, false, 0),

@@ -223,8 +223,8 @@ public class GameplayManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the notice at most once per call, for the first coin-priced vehicle the balance
-    /// covers.
+    /// Shows the notice at most once per call, for the first locked coin-priced vehicle the
+    /// balance covers.
     /// </summary>
     public void AreEnoughCoinsToUnlockNewVehicle()
     {
@@ -232,7 +232,7 @@ public class GameplayManager : MonoBehaviour
         {
             if(vd.unlockType == VehicleUnlockType.Coins)
             {
-                if(SaveData.Instance.Coins >= vd.price)
+                if(vd.isLocked && SaveData.Instance.Coins >= vd.price)
                 {
                     UIManager.Instance.ShowUnlockCarNotif();
                     break;

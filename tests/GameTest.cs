@@ -133,6 +133,16 @@ public abstract class GameTest : IDisposable
         return log.Any(line => line.Contains(text));
     }
 
+    /// <summary>
+    /// Marks a vehicle owned in the save data held in memory, as an unlock leaves it.
+    /// </summary>
+    protected static void Own(int vehicle)
+    {
+        VehiclesData owned = SaveData.Instance._vehiclesInfo[vehicle];
+        owned.isLocked = false;
+        SaveData.Instance._vehiclesInfo[vehicle] = owned;
+    }
+
     protected static SaveData Saved()
     {
         return JsonUtility.FromJson<SaveData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "SaveData.json")));

@@ -105,4 +105,14 @@ public class RuleTests : GameTest
         gameplay.LevelFailed(1);
         Assert.Equal(0, GameplayManager.levelsPlayedWithoutFailing);
     }
+
+    [Fact]
+    public void OwnedCoinCarsRaiseNoUnlockNotice()
+    {
+        Play();
+        SaveData.Instance.Coins = 500;
+        Own(1);
+        GameplayManager.Instance.AreEnoughCoinsToUnlockNewVehicle();
+        Assert.False(UIManager.Instance.unlockCarNotif.activeSelf);
+    }
 }
