@@ -32,13 +32,14 @@ public class TrophiesPickup : MonoBehaviour
     {
         sprite.enabled = true;
         trigger.enabled = true;
-        Start();
+        RandomRotate();
+        Disappear();
     }
 
     private void Start()
     {
-        // Random rotation and the self-destruct timer apply only to pickups that have no
-        // activation delay.
+        // A pickup with an activation delay gets its random rotation and self-destruct timer from
+        // Activate instead.
         if (activationDelay <= 0)
         {
             RandomRotate();
@@ -83,12 +84,12 @@ public class TrophiesPickup : MonoBehaviour
             // Turns the trigger off so a second contact during the flight can't award trophies
             // twice.
             GetComponent<Collider2D>().enabled = false;
-            var trophyIcon = GameObject.Find("TrophyIcon").transform;
+            var trophyIcon = GameObject.Find("TrophyIcon");
             if (trophyIcon)
             {
                 // Flies to the trophy display over 1 second; trophies are only credited on
                 // arrival.
-                transform.DOMove(trophyIcon.position, 1f, false).OnComplete(() =>
+                transform.DOMove(trophyIcon.transform.position, 1f, false).OnComplete(() =>
                 {
                     GameplayManager.Instance.GiveTrophies(trophiesToGive);
                     Destroy(gameObject);

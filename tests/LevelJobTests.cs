@@ -168,6 +168,18 @@ public class LevelJobTests : GameTest
     }
 
     [Fact]
+    public void ATrophyPaysAtOnceWhenNoTrophyIconIsShown()
+    {
+        Play();
+        RemoveHurdles();
+        GameObject.Find("TrophyIcon").SetActive(false);
+        PutOnCar("Trophy");
+        Run(0.1f);
+        Assert.Equal(1, Saved().Trophies);
+        Assert.Null(GameObject.Find("Trophy"));
+    }
+
+    [Fact]
     public void BoostRaisesTheTopSpeedForItsTimeAndBreakerLowersIt()
     {
         Play();
