@@ -98,8 +98,8 @@ public class MovingHurdle : MonoBehaviour
 
 		yield return durationWait;
 
-		// Only max speed is restored; acceleration keeps the boost value afterwards.
 		maxSpeed = defaultMaxSpeed;
+		acceleration = defaultAcceleration;
 
 		isBoosting = false;
 	}

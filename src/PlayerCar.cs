@@ -289,8 +289,8 @@ public class PlayerCar : MonoBehaviour
 
 		yield return new WaitForSeconds (boostDurationInSeconds);
 
-		// Acceleration is left at the boost value; only maxSpeed is restored.
 		maxSpeed = defaultMaxSpeed;
+		acceleration = defaultAcceleration;
 
 		isBoosting = false;
 

@@ -192,7 +192,9 @@ public class LevelJobTests : GameTest
         Run(1);
         Assert.True(car.CurrentSpeed > 60);
         Run(2.5f);
-        Assert.True(car.CurrentSpeed < 45);
+        // Past its time the boost gives back the top speed and the car's own, slower acceleration.
+        Assert.InRange(car.CurrentSpeed, 60, 70);
+        Assert.True(RunUntil(() => car.CurrentSpeed < 45, 3));
         PutOnCar("Breaker");
         Run(1.5f);
         Assert.True(car.CurrentSpeed < 20);
