@@ -29,10 +29,12 @@ public class Challenges : MonoBehaviour
 
     private void Start()
     {
-        // A saved list shorter than the inspector array (0 on first run) is replaced by the
-        // inspector data. Otherwise the saved list replaces the inspector array.
+        // A saved list shorter than the inspector array (0 on first run) replaces its first
+        // entries, and the whole array is then saved. Otherwise the saved list replaces the
+        // inspector array.
         if (SaveData.Instance.challenges.Count < challenges.Length)
         {
+            SaveData.Instance.challenges.CopyTo(challenges);
             UpdateLocalSaveData();
         }
         else

@@ -49,10 +49,12 @@ public class VehicleSelection : MonoBehaviour
 
     void OnEnable()
     {
-        // If the save holds fewer entries than there are vehicles, the saved list is rebuilt from
-        // the current vehicleItems. Otherwise the locked flags are copied back from the save.
+        // The locked flags are copied back from the save. If it holds fewer entries than there are
+        // vehicles, the saved list is then rebuilt from vehicleItems, so new vehicles keep their
+        // defaults.
         if (SaveData.Instance._vehiclesInfo.Count < vehicleItems.Length)
         {
+            LoadLocalSaveData();
             UpdateLocalSaveData();
         }
         else
@@ -164,13 +166,16 @@ public class VehicleSelection : MonoBehaviour
     }
 
     /// <summary>
-    /// Matches saved entries to vehicles by position, not by id.
+    /// Matches saved entries to vehicles by position, not by id. Entries past the last vehicle
+    /// are skipped.
     /// </summary>
     private void LoadLocalSaveData()
     {
         int i = 0;
         foreach (VehiclesData item in SaveData.Instance._vehiclesInfo)
         {
+            if (i >= vehicleItems.Length)
+                break;
             vehicleItems[i].isLocked = item.isLocked;
             i += 1;
         }

@@ -207,6 +207,26 @@ public class MenuJobTests : GameTest
     }
 
     [Fact]
+    public void ASaveWithFewerVehiclesAndChallengesKeepsWhatWasWon()
+    {
+        StartGame();
+        Own(1);
+        SaveData.Instance._vehiclesInfo.RemoveAt(4);
+        Challenges.Instance.CompleteChallenge(0);
+        SaveData.Instance.challenges.RemoveAt(6);
+        GSF_SaveLoad.SaveProgress();
+
+        Restart();
+        StartGame();
+        Assert.Equal(5, Saved()._vehiclesInfo.Count);
+        Assert.False(Saved()._vehiclesInfo[1].isLocked);
+        Assert.True(Saved()._vehiclesInfo[4].isLocked);
+        Assert.Equal(7, Saved().challenges.Count);
+        Assert.True(Saved().challenges[0].isCompleted);
+        Assert.False(Saved().challenges[1].isLocked);
+    }
+
+    [Fact]
     public void VehiclePricesShowCoinsWholeAndMoneyToTwoPlaces()
     {
         StartGame();
