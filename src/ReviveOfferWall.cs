@@ -112,6 +112,8 @@ public class ReviveOfferWall : MonoBehaviour
 
     void RewardedVideoCompleted()
     {
+        // Runs after every video, so the listener from an earlier revive is cleared first.
+        OnRewardedVideoComplete.RemoveAllListeners();
         OnRewardedVideoComplete.AddListener(delegate
         {
             FindObjectOfType<PlayerCar>().Revive();
