@@ -127,7 +127,7 @@ public class VehicleSelection : MonoBehaviour
                 }
                 else
                 {
-                    unlockBtn.GetComponentInChildren<Text>().text = Math.Round((double)vehicleItems[i].price, 2).ToString();
+                    unlockBtn.GetComponentInChildren<Text>().text = Math.Round(vehicleItems[i].price, 2).ToString();
                 }
             }
         }
@@ -138,30 +138,29 @@ public class VehicleSelection : MonoBehaviour
     {
         for (int i = 0; i < vehicleItems.Length; i++)
         {
-            var btn1 = Helper.FindChild(VehicleItemsUI[i],"UnlockBtn").GetComponent<Button>();
+            var unlockBtn = Helper.FindChild(VehicleItemsUI[i],"UnlockBtn").GetComponent<Button>();
             // The copy gives each listener its own index. Capturing i directly would make every
             // listener see the final value of the loop.
             int ind = i;
             if (vehicleItems[i].vehicleUnlockType == VehicleUnlockType.Coins)
             {
-                btn1.onClick.AddListener(() => {PlayBtnPressSFX(); UnlockWithCoins(ind); });
+                unlockBtn.onClick.AddListener(() => {PlayBtnPressSFX(); UnlockWithCoins(ind); });
             }
             if (vehicleItems[i].vehicleUnlockType == VehicleUnlockType.Trophies)
             {
-                btn1.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithTrophies(ind); });
+                unlockBtn.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithTrophies(ind); });
             }
             else if (vehicleItems[i].vehicleUnlockType == VehicleUnlockType.RealCurrency)
             {
-                btn1.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithRealCurrency(ind); });
+                unlockBtn.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithRealCurrency(ind); });
             }
             else if (vehicleItems[i].vehicleUnlockType == VehicleUnlockType.RewardedVideo)
             {
-                btn1.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithRewardedVideo(ind); });
+                unlockBtn.onClick.AddListener(() => { PlayBtnPressSFX(); UnlockWithRewardedVideo(ind); });
             }
 
-            var btn2 = Helper.FindChild(VehicleItemsUI[i], "SelectBtn").GetComponent<Button>();
-            int ind2 = i;
-            btn2.onClick.AddListener(() => { PlayBtnPressSFX(); SelectVehicle(ind2); });
+            var selectBtn = Helper.FindChild(VehicleItemsUI[i], "SelectBtn").GetComponent<Button>();
+            selectBtn.onClick.AddListener(() => { PlayBtnPressSFX(); SelectVehicle(ind); });
         }
     }
 
@@ -274,12 +273,11 @@ public class VehicleSelection : MonoBehaviour
     {
         if (vehicleItems[index].isLocked)
         {
-            var tempI = index;
             // The vehicle unlocks only inside the purchase success callback; a failed or cancelled
             // purchase leaves it locked.
             GSF_InAppController.Instance.BuyInAppProduct(vehicleItems[index].inAppProductId, () =>
             {
-                vehicleItems[tempI].isLocked = false;
+                vehicleItems[index].isLocked = false;
                 UpdateLocalSaveData();
                 UpdateUI();
                 Challenges.Instance.CheckCompletedChallenges();
