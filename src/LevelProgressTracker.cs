@@ -49,12 +49,12 @@ public class LevelProgressTracker : MonoBehaviour
 		if (GameplayManager.Instance.currentGameStatus == GameStatus.Running && progressRecording) {
 			currentAngle = Helper.FindAngleInDgrees (player.position, Vector3.zero) - progressBarStartingAngleOffset;
 		
-			int floatedAngle = (int)currentAngle;
+			int wholeAngle = (int)currentAngle;
 			// Degree ranges are only recorded when the whole-degree angle changes, keeping set
 			// inserts to once per degree crossed.
-			if (addedAngle != floatedAngle) {
+			if (addedAngle != wholeAngle) {
 
-				addedAngle = floatedAngle;
+				addedAngle = wholeAngle;
 				RecordProgress (startingAngle, currentAngle);
 			}
 
