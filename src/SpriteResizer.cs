@@ -29,10 +29,7 @@ public class SpriteResizer : MonoBehaviour
 		// Each axis is scaled independently, so the sprite is stretched to fill the screen without
 		// keeping its aspect ratio.
 		tempScale.x = worldScreenWidth / width;                   //adjust the width to match the width of the screen 
+		tempScale.y = worldScreenHeight / height;                //adjust the height to match the height of the screen 
 		transform.localScale = tempScale;
-
-		Vector3 tempScale2 = transform.localScale;
-		tempScale2.y = worldScreenHeight / height;                //adjust the height to match the height of the screen 
-		transform.localScale = tempScale2;
 	}
 }

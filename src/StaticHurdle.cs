@@ -60,8 +60,7 @@ public class StaticHurdle : MonoBehaviour
             // Five equal fades fill activationDelay. With 3 seconds, each step is 0.6 seconds, so
             // collision returns after 3 seconds.
             float delay = activationDelay / 5f;
-            Sequence seq;
-            seq = DOTween.Sequence();
+            Sequence seq = DOTween.Sequence();
 
             seq.Append(hurdleSprite.DOFade(0.4f, delay));
             seq.Append(hurdleSprite.DOFade(0, delay));
