@@ -52,14 +52,10 @@ public class VehicleSelection : MonoBehaviour
         // The locked flags are copied back from the save. If it holds fewer entries than there are
         // vehicles, the saved list is then rebuilt from vehicleItems, so new vehicles keep their
         // defaults.
+        LoadLocalSaveData();
         if (SaveData.Instance._vehiclesInfo.Count < vehicleItems.Length)
         {
-            LoadLocalSaveData();
             UpdateLocalSaveData();
-        }
-        else
-        {
-            LoadLocalSaveData();
         }
 
         // OnEnable runs before Start, so on the first enable no UI items exist yet; Start spawns
